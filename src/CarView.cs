@@ -185,6 +185,17 @@ public class CarView : View
     }
     private float h;
 
+    /// <summary>
+    /// Leaving a road segment moves it ahead of the others.
+    /// </summary>
+    private void OnTriggerExit(Collider col)
+    {
+        if (col.tag == "Road")
+        {
+            FindObjectOfType<RoadSetting>().SetNextRoad();
+        }
+    }
+
     private void OnCollisionStay(Collision col)
     {
         if (col.gameObject.tag == "Wall")

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the AI cars' scripts.
+/// </summary>
+public class AI : MonoBehaviour
+{
+}
