@@ -179,7 +179,7 @@ public static class Scenes
 	// named after the field, as the scene file links them.
 	static void Fill(Component c)
 	{
-		foreach (FieldInfo f in c.GetType().GetFields())
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
 			System.Type t = f.FieldType;
 			if (f.IsDefined(typeof(HideInInspector)) || !ReferenceEquals(f.GetValue(c), null) || !(t == typeof(GameObject) || t.IsSubclassOf(typeof(Component))))
