@@ -17,12 +17,16 @@ for (int frame = 1; frame <= 50 * 180 && !view.img_Over.activeSelf; frame++)
 {
 	Scenes.Frame();
 	if (view.start && view.img_Accel.color.a == 1)
+	{
+		Debug.Log("the race starts: holding the accelerator");
 		Scenes.Down(view.img_Accel.gameObject);
+	}
 	string screen = Shown(view);
 	if (screen != shown && (!view.start || frame % 50 == 0))
 		Debug.Log(string.Format("{0,6:F2}s  {1}", frame * 0.02f, shown = screen));
 }
-Debug.Log("game over: distance " + view.txt_CurrentDistance.text + ", best " + view.txt_MaxDistance.text + ", coins " + view.txt_Coins.text);
+Debug.Log(view.img_Over.activeSelf ? "game over: distance " + view.txt_CurrentDistance.text + ", best " + view.txt_MaxDistance.text
+	+ ", coins " + view.txt_Coins.text : "three minutes have passed: stopping");
 
 static string ActiveScene()
 {
