@@ -42,13 +42,13 @@ public class RaceTests : GameTest
 	[Fact]
 	public void SpawnersStopAt35CarsAndWhileACarStaysInTheirTrigger()
 	{
-		GameView view = Race();
-		GameObject spawner = Object.FindObjectOfType<SpawnParent>().spawnCars[0];
+		Race();
+		GameObject[] spawners = Object.FindObjectOfType<SpawnParent>().spawnCars;
 		GameObject ai = StillCar(-7, -100);
 		for (int i = 0; i < Seconds(20); i++)
 		{
-			spawner.SendMessage("OnTriggerStay", ai.GetComponent<Collider>());
-			Object.FindObjectOfType<SpawnParent>().spawnCars[1].SendMessage("OnTriggerStay", ai.GetComponent<Collider>());
+			foreach (GameObject spawner in spawners)
+				spawner.SendMessage("OnTriggerStay", ai.GetComponent<Collider>());
 			Scenes.Frame();
 		}
 		Assert.Single(PoolManager.Instance.carAIactive);
