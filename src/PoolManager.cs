@@ -25,9 +25,10 @@ public class PoolManager
     public void InitAllPool()
     {
         pools.Clear();
-        for (int i = 0; Resources.Load<GameObject>("CarAI" + i) != null; i++)
+        GameObject prefab;
+        for (int i = 0; (prefab = Resources.Load<GameObject>("CarAI" + i)) != null; i++)
         {
-            pools["CarAI" + i] = Resources.Load<GameObject>("CarAI" + i);
+            pools["CarAI" + i] = prefab;
         }
     }
 
