@@ -84,6 +84,15 @@ public class InputSystemTwo : MonoBehaviour {
 		if (Left) {
 			steerArrow = Mathf.Lerp (steerArrow, -1f, Time.deltaTime * 3f);
 		}
+		// Key presses last one frame, so they are read here and not in FixedUpdate.
+		if (ct == ControllType.Keyboard) {
+			if (Input.GetKeyDown (KeyCode.Space)) {
+				handBarke = 1;
+			}
+			if (Input.GetKeyUp (KeyCode.Space)) {
+				handBarke = 0;
+			}
+		}
 	}
 
 	public void OnBtnSetClick ()
@@ -199,12 +208,6 @@ public class InputSystemTwo : MonoBehaviour {
 				cc.Move (steerArrow, accel, footBarke, handBarke);
 			}
 		} else {
-			if (Input.GetKeyDown (KeyCode.Space)) {
-				handBarke = 1;
-			}
-			if (Input.GetKeyUp (KeyCode.Space)) {
-				handBarke = 0;
-			}
 			h = Input.GetAxis ("Horizontal");
 			v = Input.GetAxis ("Vertical");
 			cc.Move (h, v, footBarke, handBarke);

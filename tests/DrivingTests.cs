@@ -149,8 +149,10 @@ public class DrivingTests : GameTest
 		Scenes.Frame();
 		Assert.Equal(x - 5 * 0.02f, car.transform.position.x, 4);
 		Assert.Equal(300, Wheel().motorTorque);
+		// Space pressed on a frame that has no physics step still pulls the hand brake.
 		Input.keysDown.Add(KeyCode.Space);
-		Scenes.Frame();
+		Host.Frame(0.01f);
+		Host.Frame(0.01f);
 		Assert.Equal(800, Wheel().brakeTorque);
 	}
 
