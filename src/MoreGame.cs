@@ -24,7 +24,7 @@ public class MoreGame : MonoBehaviour {
 		Application.Quit ();
 	}
 	public void NO(){
-		this.gameObject.SetActive (false);
+		CLOSE ();
 	}
 	public void CLOSE(){
 		if (isMenu==true) {

@@ -34,7 +34,8 @@ public class MenuTests : GameTest
 		Assert.True(more.yes.gameObject.activeSelf && more.no.gameObject.activeSelf);
 		Assert.False(more.CarContainer.activeSelf);
 		Scenes.Click(more.no);
-		Assert.False(more.gameObject.activeSelf || more.CarContainer.activeSelf);
+		Assert.False(more.gameObject.activeSelf);
+		Assert.True(more.CarContainer.activeSelf);
 		Scenes.Click(Button("btn_Exit"));
 		Scenes.Click(more.close);
 		Assert.True(more.CarContainer.activeSelf);
