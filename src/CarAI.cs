@@ -109,23 +109,20 @@ public class CarAI : AI
         }
         if (chanage)
         {
-            if (Mathf.Abs(newX - transform.position.x) > 0.05f)
+            timerChange += Time.deltaTime;
+            // Lerps from the stored oldX each tick with t = timerChange / timerChangeAll, so a
+            // change takes 7 to 8 seconds. Lerp clamps t at 1. A pick of the car's own lane ends
+            // at once, so the timer is re-armed then too.
+            transform.position = Vector3.Lerp(new Vector3(oldX, transform.position.y, transform.position.z), new Vector3(newX, transform.position.y, transform.position.z), timerChange / timerChangeAll);
+            if (Mathf.Abs(newX - transform.position.x) < 0.05f)
             {
-                timerChange += Time.deltaTime;
-                // Lerps from the stored oldX each tick with t = timerChange / timerChangeAll, so a
-                // change takes 7 to 8 seconds. Lerp clamps t at 1.
-                transform.position = Vector3.Lerp(new Vector3(oldX, transform.position.y, transform.position.z), new Vector3(newX, transform.position.y, transform.position.z), timerChange / timerChangeAll);
-                if (Mathf.Abs(newX - transform.position.x) < 0.05f)
-                {
-                    way = newWay;
-                    timer = 0;
-                    restimer = Random.Range(5f, 10f);
-                    chanage = false;
-                    timerChange = 0f;
-                    
-                }    
-
-            }
+                way = newWay;
+                timer = 0;
+                restimer = Random.Range(5f, 10f);
+                chanage = false;
+                timerChange = 0f;
+                
+            }    
         }
     }
 

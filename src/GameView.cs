@@ -278,7 +278,7 @@ public class GameView : MonoBehaviour
     /// </summary>
     private IEnumerator StartClick()
     {   
-        btn_Start.interactable = true;
+        btn_Start.interactable = false;
         float timer = 0f;
         Vector2 oldPos = img.position;
         while (timer <= 1)

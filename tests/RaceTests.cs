@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -15,12 +16,19 @@ public class RaceTests : GameTest
 		Assert.True(view.img.position.x < 0);
 		Assert.False(view.start || view.img_Accel.raycastTarget || spawn.spawnCars[0].activeSelf);
 		Assert.Equal("dong", SoundManager.Instance.GetComponent<AudioSource>().clip.name);
+		Scenes.Click(view.btn_Start);
 
 		Scenes.Frame(Seconds(1.6f));
 		Assert.True(view.start && view.img_Accel.raycastTarget && view.img_Brake.raycastTarget);
 		Assert.True(spawn.spawnCars.All(s => s.activeSelf));
 		Assert.False(view.btn_Start.gameObject.activeSelf);
 		Assert.Equal(GameState.NORMAL, StartGame.instance.gameManager.GameState);
+
+		// A second click during the countdown starts no second one that would reset the distance.
+		float z = view.carView.transform.position.z;
+		Scenes.Down(view.img_Accel.gameObject);
+		Scenes.Frame(Seconds(3));
+		Assert.Equal((int)(view.carView.transform.position.z - z), view.distance);
 	}
 
 	[Fact]
@@ -37,6 +45,17 @@ public class RaceTests : GameTest
 		Assert.Contains(cars, c => c.type == AIType.Chanage);
 		foreach (CarAI ai in cars.Where(c => c.type == AIType.Vertical))
 			Assert.Equal((float)(int)ai.way, ai.transform.position.x);
+
+		// A lane changer that picks its own lane goes on changing lanes afterwards.
+		CarAI changer = cars.First(c => c.type == AIType.Chanage);
+		HashSet<Way> lanes = new HashSet<Way>();
+		for (int i = 0; i < Seconds(300); i++)
+		{
+			Host.Frame();
+			if (i > Seconds(200))
+				lanes.Add(changer.way);
+		}
+		Assert.True(lanes.Count > 1);
 	}
 
 	[Fact]
