@@ -11,7 +11,6 @@ public class CarAI : AI
     private float timerChange;
     private float timerChangeAll;
     private float oldX;
-    private int temp;
     private float newX;
     private bool chanage;
     private Way newWay;
@@ -38,31 +37,25 @@ public class CarAI : AI
     {
 
         int i = Random.Range(0, 5);
-        float temp = 0;
         switch (i)
         {
             case 0:
                 way = Way.One;
-                temp = -7;
                 break;
             case 1:
                 way = Way.Two;
-                temp = -4;
                 break;
             case 2:
                 way = Way.Three;
-                temp = 0;
                 break;
             case 3:
                 way = Way.Five;
-                temp = 7;
                 break;
             case 4:
                 way = Way.Foure;
-                temp = 4;
                 break;
         }
-        transform.position = new Vector3(temp, transform.position.y, transform.position.z);
+        transform.position = new Vector3((int)way, transform.position.y, transform.position.z);
     }
 
     /// <summary>
@@ -100,10 +93,8 @@ public class CarAI : AI
             chanage = true;
             oldX = transform.position.x;
             newWay = RandomWay();
-            // The x offset is the difference of the underlying Way values, one world unit per
-            // step.
-            temp = (int)newWay - (int)way;
-            newX = oldX + temp;
+            // The x offset is the difference of the Way values, which are the lanes' x positions.
+            newX = oldX + ((int)newWay - (int)way);
             timerChangeAll = Random.Range(7f, 8f);
             restimer = float.MaxValue;
         }
@@ -128,9 +119,9 @@ public class CarAI : AI
 
     private Way RandomWay()
     {
-        int tempInt = Random.Range(0, 5);
+        int i = Random.Range(0, 5);
         Way way = Way.Three;
-        switch (tempInt)
+        switch (i)
         {
             case 0:
                 way = Way.One;
@@ -161,8 +152,7 @@ public class CarAI : AI
         float timerChange = 0;
         float oldX = transform.position.x;
 
-        int temp = (int)newWay - (int)oldWay;
-        float newX = oldX + temp;
+        float newX = oldX + ((int)newWay - (int)oldWay);
         while (Mathf.Abs(newX - transform.position.x) > 0.05f)
         {
             yield return 1;

@@ -21,8 +21,8 @@ public class GameInterfaceSon : GameInterface {
             if (SceneManager.GetActiveScene().name == "Play") {
                 PoolManager.Instance.EveryOneEnabled(true);
                 StartGame.instance.playerManager.player.car.life = 0;
-                ((Component)StartGame.instance.viewDic["CarView"]).gameObject.GetComponent<Rigidbody>().isKinematic = false;
-                GameViewPresenter game = (object)StartGame.instance.viewDic["GameView"] as GameViewPresenter;
+                StartGame.instance.viewDic["CarView"].gameObject.GetComponent<Rigidbody>().isKinematic = false;
+                GameViewPresenter game = StartGame.instance.viewDic["GameView"] as GameViewPresenter;
                 game.gameView.start = true;
             }
         }
