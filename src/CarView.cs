@@ -117,22 +117,23 @@ public class CarView : View
     public float Revs;
 
     /// <summary>
-    /// The speed range is split into five equal bands. With MaxSpeed 100 and speed 45, f is 0.45,
-    /// above gear 1's limit of 0.4, so the car shifts to gear 2. At most one step happens per call.
+    /// The speed range is split into five equal bands. With MaxSpeed 100 and speed 45,
+    /// speedFraction is 0.45, above gear 1's limit of 0.4, so the car shifts to gear 2. At most one
+    /// step happens per call.
     /// </summary>
     public void GearChanging()
     {
-        float f = Mathf.Abs(CurrentSpeed / MaxSpeed);
+        float speedFraction = Mathf.Abs(CurrentSpeed / MaxSpeed);
         float upgearlimit = (1f / NoOfGears) * (m_GearNum + 1);
         float downgearlimit = (1f / NoOfGears) * m_GearNum;
 
-        if (m_GearNum > 0 && f < downgearlimit)
+        if (m_GearNum > 0 && speedFraction < downgearlimit)
         {
             m_GearNum--;
             carAudio.StartCoroutine(carAudio.Chanage());
         }
 
-        if (m_GearNum < NoOfGears - 1 && f > upgearlimit)
+        if (m_GearNum < NoOfGears - 1 && speedFraction > upgearlimit)
         {
             m_GearNum++;
             carAudio.StartCoroutine(carAudio.Chanage());
@@ -145,8 +146,8 @@ public class CarView : View
 
     void CalculateGearFactor()
     {
-        float f = (1f / NoOfGears);
-        var targetGearFactor = Mathf.InverseLerp(f * m_GearNum, f * (m_GearNum + 1), Mathf.Abs(CurrentSpeed / MaxSpeed));
+        float gearBand = (1f / NoOfGears);
+        var targetGearFactor = Mathf.InverseLerp(gearBand * m_GearNum, gearBand * (m_GearNum + 1), Mathf.Abs(CurrentSpeed / MaxSpeed));
         m_GearFactor = Mathf.Lerp(m_GearFactor, targetGearFactor, Time.deltaTime * 5f);
     }
 
@@ -180,10 +181,10 @@ public class CarView : View
         {
             // Camera height at first contact is the baseline for the shake below and the reset on
             // exit.
-            h = CameraTransform.position.y;
+            cameraHeight = CameraTransform.position.y;
         }
     }
-    private float h;
+    private float cameraHeight;
 
     /// <summary>
     /// Leaving a road segment moves it ahead of the others.
@@ -200,7 +201,7 @@ public class CarView : View
     {
         if (col.gameObject.tag == "Wall")
         {
-            CameraTransform.position = new Vector3(CameraTransform.position.x, h + Random.Range(-0.008f, 0.008f), CameraTransform.position.z);
+            CameraTransform.position = new Vector3(CameraTransform.position.x, cameraHeight + Random.Range(-0.008f, 0.008f), CameraTransform.position.z);
 
         }
     }
@@ -208,7 +209,7 @@ public class CarView : View
     {
         if (col.gameObject.tag == "Wall")
         {
-            CameraTransform.position = new Vector3(CameraTransform.position.x, h, CameraTransform.position.z);
+            CameraTransform.position = new Vector3(CameraTransform.position.x, cameraHeight, CameraTransform.position.z);
         }
     }
     
