@@ -66,7 +66,7 @@ public class GameView : MonoBehaviour
     private void Awake()
     {
         gameObject.AddComponent<GameViewPresenter>();
-        btn_Pause.onClick.AddListener(OnBtnPansueClick);
+        btn_Pause.onClick.AddListener(OnBtnPauseClick);
         btn_SetSound.onClick.AddListener(OnBtnSetSoundClick);
         btn_Close.onClick.AddListener(OnBtnCloseClick);
         btn_Menu.onClick.AddListener(OnBtnMenuClick);
@@ -195,7 +195,7 @@ public class GameView : MonoBehaviour
     /// <summary>
     /// With timeScale 0, Time.deltaTime is 0, so the deltaTime-driven coroutines here also halt.
     /// </summary>
-    private void OnBtnPansueClick()
+    private void OnBtnPauseClick()
     {
         GameManagerA.GamePause();
         Time.timeScale = 0;

@@ -23,8 +23,8 @@ public class InputSystemTwo : MonoBehaviour {
 	public GameObject ArrowContainer;
 
 	private float accel;
-	private float footBarke;
-	private float handBarke;
+	private float footBrake;
+	private float handBrake;
 
 	public UnityEngine.UI.Button btn_forwad;
 	public UnityEngine.UI.Button btn_back;
@@ -87,10 +87,10 @@ public class InputSystemTwo : MonoBehaviour {
 		// Key presses last one frame, so they are read here and not in FixedUpdate.
 		if (ct == ControllType.Keyboard) {
 			if (Input.GetKeyDown (KeyCode.Space)) {
-				handBarke = 1;
+				handBrake = 1;
 			}
 			if (Input.GetKeyUp (KeyCode.Space)) {
-				handBarke = 0;
+				handBrake = 0;
 			}
 		}
 	}
@@ -170,10 +170,10 @@ public class InputSystemTwo : MonoBehaviour {
 			accel = 0f;
 			break;
 		case "btn_back":
-			footBarke = 0f;
+			footBrake = 0f;
 			break;
 		case "btn_barke":
-			BarekUp ();
+			BrakeUp ();
 			break;
 		}
 	}
@@ -185,10 +185,10 @@ public class InputSystemTwo : MonoBehaviour {
 			accel = 1f;
 			break;
 		case "btn_back":
-			footBarke = 1f;
+			footBrake = 1f;
 			break;
 		case "btn_barke":
-			BarkeDown ();
+			BrakeDown ();
 			break;
 		}
 	}
@@ -199,22 +199,22 @@ public class InputSystemTwo : MonoBehaviour {
 
 			// Each mode button sets exactly one of these flags, so Move runs once per step.
 			if (wheel) {
-				cc.Move (steerWheel.SteerAngle, accel, footBarke, handBarke);
+				cc.Move (steerWheel.SteerAngle, accel, footBrake, handBrake);
 			}
 			if (gravity) {
-				cc.Move (steerGravity, accel, footBarke, handBarke);
+				cc.Move (steerGravity, accel, footBrake, handBrake);
 			}
 			if (arrows) {
-				cc.Move (steerArrow, accel, footBarke, handBarke);
+				cc.Move (steerArrow, accel, footBrake, handBrake);
 			}
 		} else {
 			h = Input.GetAxis ("Horizontal");
 			v = Input.GetAxis ("Vertical");
-			cc.Move (h, v, footBarke, handBarke);
+			cc.Move (h, v, footBrake, handBrake);
 		}
 	}
 
-	IEnumerator ForwadInputDown ()
+	IEnumerator ForwardInputDown ()
 	{
 		float timer = 0;
 		while (true) {
@@ -227,7 +227,7 @@ public class InputSystemTwo : MonoBehaviour {
 		}
 	}
 
-	IEnumerator ForwadInputUp ()
+	IEnumerator ForwardInputUp ()
 	{
 		accel = 0;
 		yield return null;
@@ -239,8 +239,8 @@ public class InputSystemTwo : MonoBehaviour {
 		while (true) {
 			yield return 1f;
 			timer += Time.deltaTime * 3f;
-			footBarke = Mathf.Lerp (0, 1, timer);
-			if (footBarke == 1) {
+			footBrake = Mathf.Lerp (0, 1, timer);
+			if (footBrake == 1) {
 				break;
 			}
 		}
@@ -248,18 +248,18 @@ public class InputSystemTwo : MonoBehaviour {
 
 	IEnumerator BackInputUp ()
 	{
-		footBarke = 0;
+		footBrake = 0;
 		yield return null;
 	}
 
-	void BarkeDown ()
+	void BrakeDown ()
 	{
-		handBarke = 1;
+		handBrake = 1;
 	}
 
-	void BarekUp ()
+	void BrakeUp ()
 	{
-		handBarke = 0;
+		handBrake = 0;
 		cc.HandBrakeUp ();
 	}
 

@@ -24,10 +24,10 @@ public class SpawnCar : MonoBehaviour
             {
                 // Only the length of strs is used, picking pool names "CarAI0" to "CarAI" plus its
                 // length minus one.
-                int RandomCar = UnityEngine.Random.Range(0, strs.Length);
-                GameObject CarObect = PoolManager.Instance.GetObject("CarAI" + RandomCar);
-                CarObect.transform.position = this.transform.position;
-                CarObect.transform.rotation = this.transform.rotation;
+                int randomCar = UnityEngine.Random.Range(0, strs.Length);
+                GameObject carObject = PoolManager.Instance.GetObject("CarAI" + randomCar);
+                carObject.transform.position = this.transform.position;
+                carObject.transform.rotation = this.transform.rotation;
 
             }
             timer = 0;
